@@ -1,0 +1,29 @@
+/*
+ * Shows a rewarded ad and, when it finishes, writes 1 under the key given to init, then hides the
+ * button.
+ */
+using UnityEngine;
+
+public class AdBtn : MonoBehaviour {
+	protected string keyToUnlock = string.Empty;
+
+    public void pushStuff(){
+        // The showingAd check stops a second subscription while an ad is already playing.
+        if (!UnlockForAd.inst.showingAd){
+            UnlockForAd.inst.finishedAd += onFinishedAd;
+            UnlockForAd.inst.ShowRewardedAd();
+        }
+    }
+
+    protected virtual void onFinishedAd(){
+        UnlockForAd.inst.finishedAd -= onFinishedAd;
+        //access unlocking
+        PlayerPrefs.SetInt(keyToUnlock,1);
+        
+        gameObject.SetActive(false);
+    }
+
+	public virtual void init(string unlockKey){
+		keyToUnlock = unlockKey;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class CryingBabyBullet : Projectile {
+    public override Vector3[] getDirections(Vector3 mainDir) {
+        List<Vector3> dirs = new List<Vector3>();
+        dirs.Add(mainDir);
+        return dirs.ToArray();
+    }
+
+    public override Vector3[] getPositions(Vector3 mainPos, Vector3 mainDir) {
+        List<Vector3> poss = new List<Vector3>();
+        poss.Add(mainPos);
+        return poss.ToArray();
+    }
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum modeType{ single, pvp, coop , online}
