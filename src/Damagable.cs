@@ -30,7 +30,7 @@ public class Damagable : MonoBehaviour {
 		get { return health > 0; }
 	}
 
-	public virtual bool Damage( float damageValue, Character damager ) {
+	public virtual bool Damage( float damageValue, Character damager = null ) {
 		// returns TRUE if this action have killed me
 		if ( !alive )
 			return false;

@@ -152,14 +152,14 @@ public class Triangulator{
 	}
 
 	/// <summary>
-	/// Sums (x2-x1)·2·y2 over every outline edge and returns true when the total is negative.
+	/// Sums (x2-x1)·(y2+y1) over every outline edge and returns true when the total is negative.
 	/// </summary>
 	private bool IsPolygonCCW(){
 		float sum = 0;
 		for (int i = 0; i<vertices.Count; i++){
 			Vector3 v1 = vertices[i];
 			Vector3 v2 = vertices[(i+1)%vertices.Count];
-			sum += (v2.x-v1.x)*(v2.y+v2.y);
+			sum += (v2.x-v1.x)*(v2.y+v1.y);
 		}
 		return sum<0;
 	}
