@@ -75,6 +75,8 @@ public static class Program
 	{
 		foreach (Text text in Engine.Find<Text>().Where(t => t.enabled && t.gameObject.activeInHierarchy && t.text != ""))
 			Console.WriteLine(Path(text.transform) + ": " + text.text.Replace("\n", " "));
+		foreach (Image image in Engine.Find<Image>().Where(i => i.enabled && i.gameObject.activeInHierarchy && i.sprite != null))
+			Console.WriteLine(Path(image.transform) + ": [" + image.sprite.name + "]");
 		Console.WriteLine("buttons: " + string.Join(" ", Pressable().Select(b => b.name)));
 	}
 }

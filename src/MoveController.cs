@@ -1,6 +1,7 @@
 /*
  * Moves its object by a delta, stopped short by the colliders in collisionMask. Rays start a skin
- * inside the edges of the collider, so a character resting on ground keeps reporting below.
+ * inside the edges of the collider and the vertical ones reach a skin past the move, so a character
+ * resting on ground keeps reporting below.
  */
 using UnityEngine;
 
@@ -51,7 +52,7 @@ public class MoveController : MonoBehaviour
 
 		// with no upward move the rays look down, so standing keeps reporting below
 		float dirY = delta.y > 0 ? 1 : -1;
-		float lengthY = Mathf.Abs(delta.y) + skinWidth;
+		float lengthY = Mathf.Abs(delta.y) + skinWidth * 2;
 		for (int i = 0; i < rayCount; i++)
 		{
 			Vector2 origin = new Vector2(Mathf.Lerp(min.x, max.x, i / (rayCount - 1f)) + delta.x, dirY < 0 ? min.y : max.y);

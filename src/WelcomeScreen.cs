@@ -26,6 +26,7 @@ public class WelcomeScreen : MonoBehaviour
 	}
     private void onEscape()
     {
+        if (!isReady) return;
         Application.Quit();
     }
 

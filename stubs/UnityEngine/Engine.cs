@@ -37,6 +37,7 @@ namespace UnityEngine
 		public static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
 		public static bool rethrow;
 		public static bool quit;
+		public static string loadedScene;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -45,6 +46,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static string sceneToLoad;
 		internal static bool deferring;
+		static int frameCount;
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		// Forgets every object and the time: a fresh start for the next run or test.
@@ -56,6 +58,12 @@ namespace UnityEngine
 			sceneToLoad = null; quit = false;
 			Time.frameTime = Time.fixedTimeNow = 0;
 			Input.Clear();
+			loadedScene = null;
+			// As a new run of the program: the scripts' static fields (instances, flags) start at their defaults.
+			foreach (Type t in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "UnityEngine"))
+				.SelectMany(a => a.GetTypes()).Where(t => t.IsSubclassOf(typeof(MonoBehaviour))))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		}
 
 		// Marks an object tree as an asset (a prefab): not in the scene, never updated, only cloned.
@@ -90,12 +98,14 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray()) if (!go.transform.root.gameObject.kept) go.DestroyNow();
 			coroutines.RemoveAll(co => co.owner.destroyed);
+			loadedScene = name;
 			Deferred(scenes[name]);
 			FlushDestroyed();
 		}
 
 		public static void Step()
 		{
+			frameCount++;
 			Time.frameTime += frameStep;
 			while (Time.fixedTimeNow + Time.fixedDeltaTime <= Time.frameTime + 1e-4f)
 			{
@@ -146,7 +156,7 @@ namespace UnityEngine
 		static void ResumeAll(Func<object, bool> ready)
 		{
 			foreach (Coroutine co in coroutines.ToList())
-				if (!co.done && ready(co.waitFor)) Resume(co);
+				if (!co.done && co.yieldedAt < frameCount && ready(co.waitFor)) Resume(co);
 		}
 
 		internal static void Resume(Coroutine co)
@@ -167,6 +177,7 @@ namespace UnityEngine
 				object cur = top.Current;
 				if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
 				co.waitFor = cur is WaitForSeconds w ? (object)(Time.time + w.seconds) : cur;
+				co.yieldedAt = frameCount;
 				return;
 			}
 		}

@@ -156,6 +156,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal readonly MonoBehaviour owner;
 		internal object waitFor;
+		internal int yieldedAt;
 		internal bool done;
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 	}
