@@ -18,16 +18,9 @@ public static class LevelScene
 		View(level.size);
 		Ground();
 		GameObject game = Managers();
-		CrateManager health = Obj("HealthCrates").Add<CrateManager>();
-		health.crateInst = Prefabs.healthCrate;
-		health.crateSpawnDefDelay = 10000;
-		Spawner left = Side("01", -1, health), right = Side("02", 1, health);
-		left.otherSpawner = right;
-		right.otherSpawner = left;
-		Match match = game.GetComponent<Match>();
-		match.leftSpawner = game.GetComponent<GameRound>().leftSpawner = left;
-		match.rightSpawner = game.GetComponent<GameRound>().rightSpawner = right;
+		Sides(game);
 		Hud(game);
+		Coop.Build();
 	}
 
 	static void View(Vector3 size)
@@ -82,6 +75,20 @@ public static class LevelScene
 		return go;
 	}
 
+	// Both sides, each the other's otherSpawner, sharing the health crates, known to the round and the match.
+	static void Sides(GameObject game)
+	{
+		CrateManager health = Obj("HealthCrates").Add<CrateManager>();
+		health.crateInst = Prefabs.healthCrate;
+		health.crateSpawnDefDelay = 10000;
+		Spawner left = Side("01", -1, health), right = Side("02", 1, health);
+		left.otherSpawner = right;
+		right.otherSpawner = left;
+		Match match = game.GetComponent<Match>();
+		match.leftSpawner = game.GetComponent<GameRound>().leftSpawner = left;
+		match.rightSpawner = game.GetComponent<GameRound>().rightSpawner = right;
+	}
+
 	static T Rend<T>(GameObject go, string mat) where T : Renderer
 	{
 		T r = go.Add<T>();
@@ -98,7 +105,7 @@ public static class LevelScene
 		setup.rightSide = s > 0;
 		ShieldVisual visual = shield.Add<ShieldVisual>();
 		visual.beepSource = shield.Add<AudioSource>();
-		visual.damagedClip = visual.beepClip = visual.healedClip = Clip("Shield");
+		visual.damagedClip = visual.beepClip = visual.healedClip = visual.beepSource.clip = Clip("Shield");
 		GameObject quad = Obj("Quad", shield.transform);
 		CreateQuad creator = setup.myQuadCreator = quad.Add<CreateQuad>();
 		creator.mf = quad.Add<MeshFilter>();
@@ -112,7 +119,7 @@ public static class LevelScene
 		bar.nobodySpr = Sprite("Nobody");
 		bar.ultraCratesHolder = Obj("UltraCrates", bar.transform).transform;
 
-		TimeLeft time = Obj("TimeLeft" + p).Add<TimeLeft>();
+		TimeLeft time = Obj("TimeLeft" + p, null, 6 * s).Add<TimeLeft>();
 		time.refCharTag = "PL" + p;
 		time.sprRend = time.gameObject.Add<SpriteRenderer>();
 		time.sprRend.sprite = Sprite("Reload", 1, 0.2f);
@@ -134,7 +141,7 @@ public static class LevelScene
 	static T Btn<T>(string name, Transform parent, Action<T> click) where T : MonoBehaviour
 	{
 		T c = null;
-		c = global::Build.Button(name, parent, () => click(c)).gameObject.Add<T>();
+		c = Button(name, parent, () => click(c)).gameObject.Add<T>();
 		return c;
 	}
 

@@ -26,7 +26,8 @@ public static class Prefabs
 			explosion.sizeCurve = explosion.rangeCurve = explosion.clipCurve = AnimationCurve.Linear(0, 0, 1, 1);
 			line = Asset("Line").Add<LineRenderer>();
 			coin = MakeCoin();
-			healthCrate = MakeHealthCrate();
+			healthCrate = MakeCrate("HealthCrate");
+			healthCrate.gameObject.Add<HealthCrate>().myDamage = healthCrate.myDamage;
 			characters = new List<Character> {
 				MakeChar<Soldier, PlayerShoot>("Soldier", true, 0, Bullet<Projectile>("SoldierBullet")),
 				MakeChar<CryingBaby, PlayerShoot>("CryingBaby", true, 0, Bullet<CryingBabyBullet>("BabyBullet", 3)),
@@ -45,7 +46,7 @@ public static class Prefabs
 		});
 	}
 
-	static GameObject Asset(string name, int layer = 0, float w = 1, float h = 1)
+	internal static GameObject Asset(string name, int layer = 0, float w = 1, float h = 1)
 	{
 		GameObject go = Engine.MakePrefab(Build.Obj(name, null, 0, 0, layer));
 		go.Add<SpriteRenderer>().sprite = Build.Sprite(name, w, h);
@@ -53,7 +54,7 @@ public static class Prefabs
 	}
 
 	// A SimpleAnimator on the object's sprite with blank three-frame clips; a name ending in '*' loops.
-	static SimpleAnimator Anim(GameObject go, params string[] clips)
+	internal static SimpleAnimator Anim(GameObject go, params string[] clips)
 	{
 		SpriteRenderer sr = go.GetComponent<SpriteRenderer>() ?? go.Add<SpriteRenderer>();
 		SimpleAnimator a = go.Add<SimpleAnimator>();
@@ -63,21 +64,21 @@ public static class Prefabs
 		return a;
 	}
 
-	static BoxCollider2D Box(GameObject go, float w, float h)
+	internal static BoxCollider2D Box(GameObject go, float w, float h)
 	{
 		BoxCollider2D box = go.Add<BoxCollider2D>();
 		box.size = new Vector2(w, h);
 		return box;
 	}
 
-	static DisableOnPassCamera PassCam(GameObject go)
+	internal static DisableOnPassCamera PassCam(GameObject go)
 	{
 		DisableOnPassCamera pass = go.Add<DisableOnPassCamera>();
 		pass.top = pass.bottom = pass.left = pass.right = true;
 		return pass;
 	}
 
-	static Damagable Health(GameObject go, float max)
+	internal static Damagable Health(GameObject go, float max)
 	{
 		Damagable d = go.Add<Damagable>();
 		d.myself = d;
@@ -85,7 +86,7 @@ public static class Prefabs
 		return d;
 	}
 
-	static Projectile Bullet<B>(string name, int sequences = 1) where B : Projectile
+	internal static Projectile Bullet<B>(string name, int sequences = 1) where B : Projectile
 	{
 		GameObject go = Asset(name, 10, 0.3f, 0.2f);
 		B b = go.Add<B>();
@@ -148,18 +149,24 @@ public static class Prefabs
 		return c;
 	}
 
-	static Crate MakeHealthCrate()
+	// A crate drifting across the view; it breaks into debris, each piece falling off the screen.
+	internal static Crate MakeCrate(string name)
 	{
-		GameObject go = Asset("HealthCrate", 12, 0.6f, 0.6f);
+		GameObject go = Asset(name, 12, 0.6f, 0.6f);
 		Crate c = go.Add<Crate>();
 		c.myRend = go.GetComponent<SpriteRenderer>();
 		c.myDamage = Health(go, 1);
 		c.anim = Anim(go, "stable*", "destroy");
 		c.col = Box(go, 0.6f, 0.6f);
 		c.camPassComp = PassCam(go);
-		c.debriSprites = new Sprite[0];
+		Debri d = c.debriInst = Asset(name + "Debri", 0, 0.2f, 0.2f).Add<Debri>();
+		d.sr = d.GetComponent<SpriteRenderer>();
+		d.col = d.gameObject.Add<CircleCollider2D>();
+		d.rb = d.gameObject.Add<Rigidbody2D>();
+		d.camPassComp = PassCam(d.gameObject);
+		c.debriSprites = new[] { d.sr.sprite, d.sr.sprite, d.sr.sprite };
+		c.destroySound = Build.Clip("CrateBreak");
 		c.crateCoinInst = coin;
-		go.Add<HealthCrate>().myDamage = c.myDamage;
 		return c;
 	}
 

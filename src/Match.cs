@@ -68,6 +68,7 @@ public class Match : MonoBehaviour
 						matchPlayerScoresText.text = leftSpawner.Count.ToString ("0") + " : " + rightSpawner.Count.ToString ("0");
 						yield return null;
 				}
+				matchPlayerScoresText.text = leftSpawner.Count.ToString ("0") + " : " + rightSpawner.Count.ToString ("0");
 				finishMatch ();
 		}
 
