@@ -14,13 +14,14 @@ public static class LevelScene
 		// PlayerInput reads the touches after Character and its gun have read the flags, so a bot's
 		// flags, set between frames, reach them.
 		Engine.executionOrder[typeof(PlayerInput)] = 1;
-		Object.Instantiate(level);
+		Level lvl = Object.Instantiate(level);
 		View(level.size);
 		Ground();
 		GameObject game = Managers();
 		Sides(game);
 		Hud(game);
 		Coop.Build();
+		Ultras.Build(lvl, game.GetComponent<GameRound>());
 	}
 
 	static void View(Vector3 size)

@@ -126,7 +126,7 @@ public static class Prefabs
 		ch.moveCtrl = move;
 		ch.myGun = gun;
 		ch.myInput = input;
-		ch.anim = Anim(go, new[] { "create", "idle*", "jump", "fall*", "die", "win*" }.Concat(extraClips).ToArray());
+		ch.anim = Anim(go, new[] { "create", "idle", "jump", "fall*", "die", "win*" }.Concat(extraClips).ToArray());
 		ch.jumpAmountText = Build.Text("JumpCount", go.transform);
 		ch.dustAnimInst = dust;
 		ch.defAmountOfJumps = 2;

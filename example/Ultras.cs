@@ -30,7 +30,7 @@ public static class Ultras
 		screen.myAnim.clips["unpause"].Key(0, () => debug.gameObject.SetActive(true));
 		screen.myAnim.clips["gameover"].Key(0, () => debug.gameObject.SetActive(false));
 
-		// The ceiling waits above the view; down, its lower edge is over a standing player's head.
+		// The ceiling waits above the view; down at y 0, its lower edge is over a standing player's head.
 		Ceiling ceiling = Obj("Ceiling", null, 0, 7).Add<Ceiling>();
 		ceiling.myViewRend = Obj("View", ceiling.transform).Add<MeshRenderer>();
 		ceiling.myViewRend.sharedMaterial = Mat("Ceiling");

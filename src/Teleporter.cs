@@ -6,6 +6,7 @@ public class Teleporter : Character {
     {
         gravity = 0;
         velocity = Vector3.zero;
+        jumpInputBuffer = 0;
 
         anim.Play("jump");
         anim.finishedAnim += onFinishedJumpAnim;
