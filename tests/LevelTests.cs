@@ -51,7 +51,7 @@ public class LevelTests
 		Assert.DoesNotContain("LeftInstruction", Show());
 		Play.Do("key Jump02", "wait 1");
 		Character right = Player("PL02");
-		Assert.True(right.name == "Soldier" && right.gameObject.layer == 11 && right.transform.localScale.x == -1);
+		Assert.True(right.name == "Soldier(Clone)" && right.gameObject.layer == 11 && right.transform.localScale.x == -1);
 		Assert.DoesNotContain("TAP TO JOIN", Show());
 	}
 
@@ -83,7 +83,7 @@ public class LevelTests
 		Assert.Equal("Platform", platform.name);
 		Play.Do("touch 300 200 0.2", "wait 0.1");
 		Assert.True(left.transform.position.y > -2.5f && left.transform.parent == null);
-		Assert.Contains("Soldier/JumpCount: 1", Show());
+		Assert.Contains("Soldier(Clone)/JumpCount: 1", Show());
 		Play.Do(LeftJump, "wait 0.1");
 		Assert.DoesNotContain("JumpCount", Show());
 		Play.Do("wait 1.5");

@@ -43,7 +43,7 @@ public class UltraTests
 				last.Clear();
 			}
 			Vector3 b = left.myGun.barrelOutPos.position;
-			foreach (Crate c in Engine.Find<Crate>().Where(c => c.name == name && c.col.enabled && c.gameObject.activeInHierarchy))
+			foreach (Crate c in Engine.Find<Crate>().Where(c => c.name == name + "(Clone)" && c.col.enabled && c.gameObject.activeInHierarchy))
 			{
 				Vector3 p = c.transform.position, v = last.TryGetValue(c, out Vector3 q) ? (p - q) / Engine.frameStep : Vector3.zero;
 				float t = (p.x - b.x) / (8 - v.x);
@@ -67,7 +67,7 @@ public class UltraTests
 		Crate crate = Aim();
 		string shown = Play.Do("show");
 		int gained = PlayerPrefs.GetInt("cratesnow");
-		Assert.Contains("CrateCoin/Amount: " + gained, shown);
+		Assert.Contains("CrateCoin(Clone)/Amount: " + gained, shown);
 		Assert.InRange(gained, 1, 4);
 		Assert.Equal(3, Engine.Find<Debri>().Count(d => d.gameObject.activeInHierarchy && ((Vector3)d.rb.velocity).magnitude > 0));
 		Assert.True(ColorScreen.inst.image.color.a > 0 && crate.anim.IsCurrentAnim("destroy"));
@@ -79,7 +79,7 @@ public class UltraTests
 		string name = shown.Split("shoot to use:  ")[1].Split('\n')[0];
 		Until(() => left.myGun.canShoot, 2);
 		shown = Play.Do(LeftShoot, "wait 0.1", "show");
-		Assert.Contains("WarningSign/Text: " + name, shown);
+		Assert.Contains("WarningSign(Clone)/Text: " + name, shown);
 		Assert.DoesNotContain("LeftInstruction", shown);
 		Assert.True(!icons.Any(i => i.animCtrl.GetBool("active")) && Engine.Find<UseUltra>().Length == 0);
 	}
@@ -98,7 +98,7 @@ public class UltraTests
 	static void Ultra(UltraType type, string title)
 	{
 		UltraEventCreator.inst.createThisEventNow(GameRound.inst.leftSpawner, type);
-		Assert.Contains("WarningSign/Text: " + title, Play.Do("wait 0.1", "show"));
+		Assert.Contains("WarningSign(Clone)/Text: " + title, Play.Do("wait 0.1", "show"));
 		Play.Do("wait 1.5");
 	}
 
@@ -185,7 +185,7 @@ public class UltraTests
 		Play.Boot();
 		Enter(0, "key Jump01");
 		Ultra(UltraType.balloon, "BALLOON");
-		Assert.Contains("Balloon/Bomb/Text: 9.", Play.Do("show"));
+		Assert.Contains("Balloon(Clone)/Bomb/Text: 9.", Play.Do("show"));
 		Play.Do("wait 10");
 		Assert.True(Engine.Find<Explosion>().Length == 1 && PlayerPrefs.GetInt("cratesnow") == 0);
 		Play.Do("key Jump02", "wait 3.5");
@@ -212,7 +212,7 @@ public class UltraTests
 		Assert.True(health < 3);
 		Aim("HealthCrate", true);
 		Assert.Equal(health + 1, left.myDamage.health);
-		Assert.Contains("CrateCoin/Amount: ", Play.Do("show"));
+		Assert.Contains("CrateCoin(Clone)/Amount: ", Play.Do("show"));
 	}
 
 	[Fact]

@@ -294,7 +294,6 @@ namespace UnityEngine
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
-			if (src is Object so) ((Object)dst).name = so is Component ? ((Object)dst).name : so.name;
 			foreach (FieldInfo f in Fields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map));
 		}
 
