@@ -10,7 +10,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -20,14 +19,13 @@ namespace UnityEngine
 		class Finger { public Touch touch; public float liftAt; }
 		static readonly List<Finger> fingers = new List<Finger>();
 		static readonly HashSet<string> down = new HashSet<string>();
-		static int nextId;
 
 		public static Touch[] touches { get { return fingers.Select(f => f.touch).ToArray(); } }
 
 		// Host: a finger goes down at a screen pixel this frame and lifts after holdSeconds.
 		public static void AddTouch(Vector2 position, float holdSeconds)
 		{
-			fingers.Add(new Finger { touch = new Touch { fingerId = nextId++, position = position, phase = TouchPhase.Began }, liftAt = Time.time + holdSeconds });
+			fingers.Add(new Finger { touch = new Touch { position = position, phase = TouchPhase.Began }, liftAt = Time.time + holdSeconds });
 		}
 
 		// Host: a key (its KeyCode name) or an input button goes down for this frame.

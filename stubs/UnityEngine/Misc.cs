@@ -31,10 +31,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine(url); }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length;
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{

@@ -182,7 +182,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentTr;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -192,9 +192,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTr; } set { SetParent(value); } }
 		public Transform root { get { return parentTr == null ? this : parentTr.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
 		{

@@ -113,7 +113,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public float startWidth = 1, endWidth = 1, widthMultiplier = 1;
-		public bool useWorldSpace = true;
 		Vector3[] positions = new Vector3[2];
 
 		public int positionCount
@@ -138,7 +137,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 
 		public static Camera main
 		{
