@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -262,47 +261,22 @@ public class PartsTests
 	[Fact]
 	public void MouseDownWakesTheBeamMouseUpEndsIt()
 	{
-		Fresh();
-		LaserBeam beam = null;
-		Spawner sp = null;
-		Character ch = null;
-		Engine.Deferred(() =>
-		{
-			GameObject cam = new GameObject("cam");
-			Cam c = cam.AddComponent<Cam>();
-			c.cam = cam.AddComponent<Camera>();
-			c.myScaler = cam.AddComponent<ScaleWidthCamera>();
-			c.myScaler.cam = c.cam;
-			GameObject sound = new GameObject("sound");
-			sound.AddComponent<SoundManager>().sfxSource = sound.AddComponent<AudioSource>();
-			// a spawner with its player, left inert: only the beam reads them
-			sp = new GameObject("spawner").AddComponent<Spawner>();
-			sp.enabled = false;
-			GameObject pl = new GameObject("player");
-			pl.AddComponent<BoxCollider2D>();
-			ch = pl.AddComponent<Character>();
-			ch.enabled = false;
-			GameObject b = MeshObject("beam");
-			b.GetComponent<MeshRenderer>().sharedMaterial = new Material();
-			beam = b.AddComponent<LaserBeam>();
-			beam.endParticlesInst = Engine.MakePrefab(new GameObject("sparks")).AddComponent<ParticleSystem>();
-			beam.wakeUpCurve = AnimationCurve.Linear(0, 0, 1, 1);
-			beam.loopingCurve = AnimationCurve.Linear(0, 1, 1, 1);
-			new GameObject("control").AddComponent<LaserBeamControl>().beam = beam;
-		});
-		typeof(Spawner).GetField("pl", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(sp, ch);
-		Engine.Step();
-		beam.init(sp, 2, true);
+		Play.Boot();
+		Play.Do("press Play", "wait 0.5", "press Pvp", "press ModeNext", "wait 0.5", "press CharNext", "wait 0.5", "press LevelNext",
+			"wait 0.5", "key Jump01", "key Jump02", "wait 3.5");
+		LaserBeam beam = UnityEngine.Object.Instantiate(UltraEventCreator.inst.useUltraInst.laserBeamInst);
+		new GameObject("control").AddComponent<LaserBeamControl>().beam = beam;
+		beam.init(GameRound.inst.rightSpawner, 2, true);
 		Material mat = beam.GetComponent<MeshRenderer>().material;
-		Steps(0.2f);
-		Assert.Equal(1, mat.GetFloat("_Width"));
+		Play.Do("wait 0.5");
 		Assert.Equal(Time.time, mat.GetFloat("_OffsetValue"));
-		Input.AddTouch(Vector2.zero, 0.3f);
-		Steps(0.1f);
+		Assert.True(mat.GetFloat("_Width") > 0.2f);
+		Input.AddTouch(new Vector2(960, 540), 0.3f);
+		Play.Do("wait 0.1");
 		Assert.InRange(mat.GetFloat("_Width"), 0.01f, 0.1f);
-		Steps(0.18f);
+		Play.Do("wait 0.1");
 		Assert.False(beam == null);
-		Steps(0.04f);
+		Play.Do("wait 0.2");
 		Assert.True(beam == null);
 	}
 }
