@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		public bool loop;
 		public List<KeyValuePair<float, Action>> keys = new List<KeyValuePair<float, Action>>();
 		public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 
@@ -47,7 +46,7 @@ namespace UnityEngine
 			AnimationClip clip = current;
 			foreach (var k in clip.keys.Where(k => k.Key > from && k.Key <= to)) k.Value();
 			foreach (var e in clip.events.Where(e => e.Key > from && e.Key <= to).ToList())
-				foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(mb, e.Value);
+				Engine.SendAll(gameObject, e.Value);
 		}
 
 		internal static void StepAll(float dt)
@@ -60,11 +59,7 @@ namespace UnityEngine
 							float from = a.clipTime;
 							a.clipTime += dt * a.speed;
 							a.Advance(from, a.clipTime);
-							if (a.clipTime >= a.current.length)
-							{
-								if (a.current.loop) { a.clipTime = 0; a.Advance(-1, 0); }
-								else a.current = null;
-							}
+							if (a.clipTime >= a.current.length) a.current = null;
 						}
 		}
 	}

@@ -107,6 +107,8 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.frameTime += frameStep;
+			foreach (Behaviour b in Live())
+				if (!b.started && b.enabled) { b.started = true; Send(b, "Start"); }
 			while (Time.fixedTimeNow + Time.fixedDeltaTime <= Time.frameTime + 1e-4f)
 			{
 				Time.fixedTimeNow += Time.fixedDeltaTime;
@@ -116,8 +118,6 @@ namespace UnityEngine
 				ResumeAll(w => w is WaitForFixedUpdate);
 				Time.inFixed = false;
 			}
-			foreach (Behaviour b in Live())
-				if (!b.started && b.enabled) { b.started = true; Send(b, "Start"); }
 			Call("Update");
 			ResumeAll(w => w == null || w is WWW || (w is float at && at <= Time.time + 1e-4f) || (w is Coroutine c && c.done));
 			foreach (var inv in invokes.Where(i => i.Key <= Time.time + 1e-4f).ToList()) { invokes.Remove(inv); Run(inv.Value); }
@@ -202,6 +202,12 @@ namespace UnityEngine
 			b.awoken = true;
 			Send(b, "Awake");
 			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "OnEnable");
+		}
+
+		// Sends a message to every script on the object, as animation events and trigger messages go.
+		internal static void SendAll(GameObject go, string method, object arg = null)
+		{
+			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Send(c, method, arg);
 		}
 
 		// Calls a message by name, as the engine does: private or inherited, with no or one argument.

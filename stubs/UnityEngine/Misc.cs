@@ -47,8 +47,7 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public readonly string url;
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 		public string error { get { return null; } }
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
@@ -62,7 +62,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -110,6 +109,7 @@ namespace UnityEngine
 		{
 			if (destroyed) return;
 			if (activeInHierarchy) Engine.ActivationChanged(this, false);
+			active = false;
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
 			transform.SetParent(null);
 			foreach (Component c in components) c.destroyed = true;
@@ -208,8 +208,6 @@ namespace UnityEngine
 			get { return parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale); }
 		}
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -247,7 +245,6 @@ namespace UnityEngine
 		public static Object Clone(Object original, Action<Transform> place)
 		{
 			GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcRoot == null) return CloneAsset(original);
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = null;
 			Engine.Deferred(() =>
@@ -258,14 +255,6 @@ namespace UnityEngine
 				place?.Invoke(copy.transform);
 			});
 			return (Object)map[original];
-		}
-
-		static Object CloneAsset(Object original)
-		{
-			Object copy = (Object)Activator.CreateInstance(original.GetType());
-			CopyFields(original, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-			copy.name = original.name + "(Clone)";
-			return copy;
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)

@@ -200,8 +200,7 @@ namespace UnityEngine
 		// The engine sends trigger messages to every script on the object, disabled ones too.
 		static void Tell(Collider2D self, Collider2D other)
 		{
-			foreach (Component c in self.gameObject.components.ToArray())
-				if (c is MonoBehaviour && !self.destroyed && self.gameObject.activeInHierarchy) Engine.Send(c, "OnTriggerEnter2D", other);
+			if (!self.destroyed && self.gameObject.activeInHierarchy) Engine.SendAll(self.gameObject, "OnTriggerEnter2D", other);
 		}
 	}
 }
