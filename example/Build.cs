@@ -38,4 +38,12 @@ public static class Build
 		img.gameObject.Add<Button>().onClick.AddListener(() => onClick());
 		return img;
 	}
+
+	// A button whose script sits on its own object, as the onClick list names it.
+	public static T Btn<T>(string name, Transform parent, Action<T> click) where T : Component
+	{
+		T script = null;
+		script = Button(name, parent, () => click(script)).gameObject.Add<T>();
+		return script;
+	}
 }

@@ -11,7 +11,6 @@ public static class Coop
 
 	public static void Build()
 	{
-		if (!thief) MakePrefabs();
 		MoneyBankPlatform platform = Obj("MoneyBankPlatform", null, 0, -3.5f).Add<MoneyBankPlatform>();
 		platform.centerPos = new Vector3(0, -1.5f);
 		platform.thiefZoneSize = new Vector3(2, 0.6f);
@@ -25,7 +24,7 @@ public static class Coop
 		manager.difficultyCurve = AnimationCurve.Linear(0, 0.1f, 1, 1);
 	}
 
-	static void MakePrefabs()
+	internal static void MakePrefabs()
 	{
 		GameObject go = Prefabs.Asset("Thief", 19, 0.8f, 1);
 		Prefabs.Box(go, 0.8f, 1);

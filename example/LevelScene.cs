@@ -11,9 +11,6 @@ public static class LevelScene
 {
 	public static void Build(Level level)
 	{
-		// PlayerInput reads the touches after Character and its gun have read the flags, so a bot's
-		// flags, set between frames, reach them.
-		Engine.executionOrder[typeof(PlayerInput)] = 1;
 		Level lvl = Object.Instantiate(level);
 		View(level.size);
 		Ground();
@@ -137,13 +134,6 @@ public static class LevelScene
 		sp.myHealthBar = bar;
 		sp.charInstances = new List<Character>(Prefabs.characters);
 		return sp;
-	}
-
-	static T Btn<T>(string name, Transform parent, Action<T> click) where T : MonoBehaviour
-	{
-		T c = null;
-		c = Button(name, parent, () => click(c)).gameObject.Add<T>();
-		return c;
 	}
 
 	static GameObject Panel(string name, Transform parent, string title = null)

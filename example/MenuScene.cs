@@ -41,7 +41,7 @@ public static class MenuScene
 		foreach (modeType t in Enum.GetValues(typeof(modeType)))
 		{
 			string name = t.ToString();
-			ModeCell cell = Btn<ModeCell>(char.ToUpper(name[0]) + name.Substring(1), ui, c => c.click());
+			ModeCell cell = Kit.Btn<ModeCell>(char.ToUpper(name[0]) + name.Substring(1), ui, c => c.click());
 			cell.myModeType = t; cell.myself = cell; cell.myAnimator = cell.gameObject.Add<Animator>();
 			if (t == modeType.single) stuff.defModeCell = cell;
 		}
@@ -50,7 +50,7 @@ public static class MenuScene
 		CharScreen chars = Root<CharScreen>();
 		chars.myAnim = Fader(chars, false, out ui);
 		Chooser("Left", ui, true); Chooser("Right", ui, false);
-		ShowShopChars charShop = Btn<ShowShopChars>("CharShop", ui, s => s.click());
+		ShowShopChars charShop = Kit.Btn<ShowShopChars>("CharShop", ui, s => s.click());
 		charShop.currAmountText = Label("Crates", charShop);
 		charShop.myAnim = Pop(charShop);
 		Button("CharBack", ui, chars.goBack);
@@ -62,13 +62,13 @@ public static class MenuScene
 		stuff.lvlBorder.SetParent(ui, false);
 		for (int i = 0; i < Prefabs.levels.Count; i++)
 		{
-			LevelCell cell = Btn<LevelCell>("Level" + (i + 1), ui, c => c.push());
+			LevelCell cell = Kit.Btn<LevelCell>("Level" + (i + 1), ui, c => c.push());
 			cell.myLevel = Prefabs.levels[i];
 			cell.myBlockImg = Kit.Image("Lock", cell.transform);
 			cell.myBlockText = Label("Text", cell.myBlockImg);
 			if (i == 0) stuff.defLevelCell = cell;
 		}
-		ShowShopLevels levelShop = Btn<ShowShopLevels>("LevelShop", ui, s => s.click());
+		ShowShopLevels levelShop = Kit.Btn<ShowShopLevels>("LevelShop", ui, s => s.click());
 		levelShop.currAmountText = Label("Crates", levelShop);
 		levelShop.myAnim = Pop(levelShop);
 		Button("LevelBack", ui, levels.goBack);
@@ -80,29 +80,29 @@ public static class MenuScene
 		shop.shopkeeper.myAnim = shop.shopkeeper.gameObject.Add<Animator>();
 		PrintCurrCratesAmount crates = Kit.Text("Crates", ui).gameObject.Add<PrintCurrCratesAmount>();
 		crates.myText = crates.GetComponent<Text>();
-		BuyLowAmountBtn low = Btn<BuyLowAmountBtn>("BuyLow", ui, b => b.pushStuff());
+		BuyLowAmountBtn low = Kit.Btn<BuyLowAmountBtn>("BuyLow", ui, b => b.pushStuff());
 		low.priceText = Label("Price", low);
-		BuyMidAmountBtn mid = Btn<BuyMidAmountBtn>("BuyMid", ui, b => b.pushStuff());
+		BuyMidAmountBtn mid = Kit.Btn<BuyMidAmountBtn>("BuyMid", ui, b => b.pushStuff());
 		mid.priceText = Label("Price", mid);
-		Btn<IAPBtn>("BuyAll", ui, b => b.pushStuff());
-		RemoveAdsBtn noAds = Btn<RemoveAdsBtn>("NoAds", ui, b => b.click());
+		Kit.Btn<IAPBtn>("BuyAll", ui, b => b.pushStuff());
+		RemoveAdsBtn noAds = Kit.Btn<RemoveAdsBtn>("NoAds", ui, b => b.click());
 		noAds.owner = noAds.transform;
 		noAds.priceText = Label("Price", noAds);
-		Btn<RestorePurchases>("Restore", ui, b => b.clickme());
-		Btn<GetCoinsForAd>("AdCrates", ui, b => b.click());
+		Kit.Btn<RestorePurchases>("Restore", ui, b => b.clickme());
+		Kit.Btn<GetCoinsForAd>("AdCrates", ui, b => b.click());
 		Button("ShopBack", ui, shop.goBack);
 
 		OptionsScreen options = Root<OptionsScreen>();
 		options.myAnim = Fader(options, false, out ui);
-		SoundsBtn sounds = Btn<SoundsBtn>("Sounds", ui, b => b.push());
+		SoundsBtn sounds = Kit.Btn<SoundsBtn>("Sounds", ui, b => b.push());
 		sounds.onSprite = Kit.Sprite("SoundOn"); sounds.offSprite = Kit.Sprite("SoundOff");
-		FullScreenBtn full = Btn<FullScreenBtn>("FullScreen", ui, b => b.push());
+		FullScreenBtn full = Kit.Btn<FullScreenBtn>("FullScreen", ui, b => b.push());
 		full.onSprite = Kit.Sprite("FullScreenOn"); full.offSprite = Kit.Sprite("FullScreenOff");
 		Button("OptionsBack", ui, options.goBack);
 
 		CreditsScreen credits = Root<CreditsScreen>();
 		credits.myAnim = Fader(credits, false, out ui);
-		Btn<GoLink>("Link", ui, g => g.click());
+		Kit.Btn<GoLink>("Link", ui, g => g.click());
 		Button("CreditsBack", ui, credits.goBack);
 	}
 
@@ -151,12 +151,4 @@ public static class MenuScene
 	static Text Label(string name, Component parent) { return Kit.Text(name, parent.transform); }
 
 	static Image Button(string name, Transform parent, Action click) { return Kit.Button(name, parent, click); }
-
-	// A button whose script sits on its own object, as the onClick list names it.
-	static T Btn<T>(string name, Transform parent, Action<T> click) where T : Component
-	{
-		T script = null;
-		script = Button(name, parent, () => click(script)).gameObject.Add<T>();
-		return script;
-	}
 }

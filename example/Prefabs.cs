@@ -1,5 +1,5 @@
 // The prefabs that the menu and the level scenes share: every character and every level, with their
-// bullets, dust, explosion, coin and health crate. They are assets: built once, kept across scenes
+// bullets, dust, explosion, coin and health crate, and the crates', ultras' and coop's own. They are assets: built once, kept across scenes
 // and only cloned.
 using System.Collections.Generic;
 using System.Linq;
@@ -43,6 +43,8 @@ public static class Prefabs
 			robot.gameObject.Add<Robot>();
 			robot.targetPosObj = Build.Obj("Marker", robot.transform).transform;
 			levels = new List<Level> { MakeLevel("lvl1", true, 0), MakeLevel("lvl2", false, 60) };
+			Ultras.MakePrefabs();
+			Coop.MakePrefabs();
 		});
 	}
 

@@ -21,6 +21,9 @@ public static class Program
 		UnityEngine.Random.InitState(1);
 		Screen.width = 1920;
 		Screen.height = 1080;
+		// PlayerInput reads the touches after Character and its gun have read the flags, so a bot's
+		// flags, set between frames, reach them.
+		Engine.executionOrder[typeof(PlayerInput)] = 1;
 		Prefabs.Make();
 		Engine.scenes["game"] = MenuScene.Build;
 		foreach (Level level in Prefabs.levels) { Level l = level; Engine.scenes[l.lvlName] = () => LevelScene.Build(l); }

@@ -13,7 +13,6 @@ public static class Ultras
 
 	public static void Build(Level level, GameRound round)
 	{
-		if (!crate) MakePrefabs();
 		Obj("Crates").Add<CrateManager>().crateInst = crate;
 		Icons(round.leftSpawner);
 		Icons(round.rightSpawner);
@@ -92,7 +91,7 @@ public static class Ultras
 		return u;
 	}
 
-	static void MakePrefabs()
+	internal static void MakePrefabs()
 	{
 		crate = Prefabs.MakeCrate("Crate");
 		WarningSign sign = Asset("WarningSign").Add<WarningSign>();

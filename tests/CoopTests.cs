@@ -19,11 +19,6 @@ public class CoopTests
 	}
 
 	// Plays the commands again and again, at most n times, until done.
-	static void Until(Func<bool> done, int n, params string[] commands)
-	{
-		for (int i = 0; i < n && !done(); i++) Play.Do(commands);
-	}
-
 	[Fact]
 	public void Job21_ThievesEmptyTheBankThePanelShowsTimeKillsAndGoldADeadPlayerStaysOut()
 	{
@@ -32,17 +27,17 @@ public class CoopTests
 		Assert.True(left.IsPlayerReady && GameRound.inst.rightSpawner.IsPlayerReady);
 		Assert.Contains("MoneyBank/Coins: $25", Play.Do("show"));
 		// A thief hangs above a standing shot: the left player jumps to hit it.
-		Until(() => ThiefManager.inst.killedThiefsAmount > 0, 10, LeftJump, "wait 0.3", LeftShoot, "wait 1.3");
+		Play.Until(() => ThiefManager.inst.killedThiefsAmount > 0, 10, LeftJump, "wait 0.3", LeftShoot, "wait 1.3");
 		Assert.Equal(1, ThiefManager.inst.killedThiefsAmount);
 		// The right player's shots pass under the thieves and kill the left player, who can't come back.
-		Until(() => !left.myPlayer.myDamage.alive, 10, "wait 0.5", RightShoot, "wait 1.1");
-		Until(() => !left.IsPlayerReady, 10, "wait 1");
+		Play.Until(() => !left.myPlayer.myDamage.alive, 10, "wait 0.5", RightShoot, "wait 1.1");
+		Play.Until(() => !left.IsPlayerReady, 10, "wait 1");
 		string shown = Play.Do("key Jump01", LeftJump, "wait 1", "show");
 		Assert.False(left.IsPlayerReady);
 		Assert.Contains("LeftInstruction: CAN'T REJOIN IN COOP", shown);
 
 		int crates = PlayerPrefs.GetInt("cratesnow");
-		Until(() => Match.inst.IsOver, 60, "wait 5");
+		Play.Until(() => Match.inst.IsOver, 60, "wait 5");
 		shown = Play.Do("wait 3", "show");
 		var m = Regex.Match(shown, @"CoopPanel/TimeSurvived: Survived for (\d+) sec => (\d+) COINS\n");
 		Assert.True(m.Success, shown);
@@ -63,9 +58,9 @@ public class CoopTests
 	{
 		Start();
 		Coin coin = null;
-		Until(() => (coin = Engine.Find<Coin>().FirstOrDefault(c => c.transform.position.y > -2.5f)) != null, 500, "wait 0.02");
+		Play.Until(() => (coin = Engine.Find<Coin>().FirstOrDefault(c => c.transform.position.y > -2.5f)) != null, 500, "wait 0.02");
 		Engine.Find<Thief>().Single().myDamage.Damage(1);
-		Until(() => !coin, 100, "wait 0.02");
+		Play.Until(() => !coin, 100, "wait 0.02");
 		Assert.False(coin);
 		Assert.Contains("MoneyBank/Coins: $25", Play.Do("wait 0.1", "show"));
 	}

@@ -22,18 +22,13 @@ public class LevelTests
 	static Character Player(string tag) { return Engine.Find<Character>().FirstOrDefault(c => c.tag == tag && c.myDamage.alive); }
 
 	// Plays the commands again and again, at most n times, until done.
-	static void Until(Func<bool> done, int n, params string[] commands)
-	{
-		for (int i = 0; i < n && !done(); i++) Play.Do(commands);
-	}
-
 	// A pvp match: CryingBaby on the left kills the right player five times with a burst each round.
 	// It returns as the match ends.
 	static void WinMatch()
 	{
 		Play.Do("key Jump01", "key Jump02", "wait 3.5");
-		Until(() => GameRound.inst.leftSpawner.Count == 4, 8, LeftShoot, "wait 2.5", "key Jump02", "wait 3.5");
-		Until(() => Match.inst.IsOver, 20, LeftShoot, "wait 0.5");
+		Play.Until(() => GameRound.inst.leftSpawner.Count == 4, 8, LeftShoot, "wait 2.5", "key Jump02", "wait 3.5");
+		Play.Until(() => Match.inst.IsOver, 20, LeftShoot, "wait 0.5");
 	}
 
 	[Fact]
@@ -154,8 +149,8 @@ public class LevelTests
 		Play.Do("wait 3");
 		Character left = Player("PL01");
 		float top = bot.transform.position.y;
-		Until(() => left.myDamage.health < 3, 100, "wait 0.1");
-		Until(() => (top = Mathf.Max(top, bot.transform.position.y)) > -2.5f, 100, "wait 0.05");
+		Play.Until(() => left.myDamage.health < 3, 100, "wait 0.1");
+		Play.Until(() => (top = Mathf.Max(top, bot.transform.position.y)) > -2.5f, 100, "wait 0.05");
 		Assert.True(top > -2.5f && left.myDamage.health < 3 && left.myDamage.lastDamager == bot);
 	}
 
@@ -210,7 +205,7 @@ public class LevelTests
 		Play.Boot();
 		Enter("Single");
 		// The player shoots (a tap on the right) and jumps (on the left); a shot crate's coin is gold gained.
-		Until(() => Match.inst.IsOver, 60, "key Jump01", RightShoot, "touch 300 300 0.2", "wait 2");
+		Play.Until(() => Match.inst.IsOver, 60, "key Jump01", RightShoot, "touch 300 300 0.2", "wait 2");
 		int gain = PlayerPrefs.GetInt("cratesgain");
 		string shown = Play.Do("wait 2", "show");
 		Assert.Contains("PvpPanel/Gold: +" + gain + " GOLD", shown);

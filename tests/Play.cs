@@ -17,6 +17,12 @@ static class Play
 		Program.Boot();
 	}
 
+	// Plays the commands again and again, at most n times, until done.
+	public static void Until(Func<bool> done, int n, params string[] commands)
+	{
+		for (int i = 0; i < n && !done(); i++) Do(commands);
+	}
+
 	public static string Do(params string[] commands)
 	{
 		TextWriter old = Console.Out;
