@@ -1,6 +1,6 @@
 // The prefabs that the menu and the level scenes share: every character and every level, with their
-// bullets, dust, explosion, coin and health crate, and the crates', ultras' and coop's own. They are assets: built once, kept across scenes
-// and only cloned.
+// bullets, dust, explosion, coin and health crate, and the crates', ultras' and coop's own. They are
+// assets: built once, kept across scenes and only cloned.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
