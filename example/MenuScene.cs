@@ -120,13 +120,14 @@ public static class MenuScene
 	}
 
 	// A screen's animator on its always active object; "fadein" shows its UI and then makes it
-	// ready, "fadeout" hides it. Welcome's default state is fadein; the others start fading out.
+	// ready, "fadeout" hides it at its first step, once the UI's scripts have started. Welcome's
+	// default state is fadein; the others start fading out.
 	static Animator Fader(MonoBehaviour screen, bool first, out Transform ui)
 	{
 		GameObject content = Kit.Obj("UI", screen.transform).gameObject;
 		Animator a = Anim(screen.gameObject,
 			("fadein", Clip(fade).Key(0, () => content.SetActive(true)).Event(fade, "readyToUse")),
-			("fadeout", Clip(fade).Key(fade, () => content.SetActive(false))));
+			("fadeout", Clip(fade).Key(0.01f, () => content.SetActive(false))));
 		a.SetTrigger(first ? "fadein" : "fadeout");
 		ui = content.transform;
 		return a;
