@@ -11,12 +11,21 @@ public class AdBtn : MonoBehaviour {
         // The showingAd check stops a second subscription while an ad is already playing.
         if (!UnlockForAd.inst.showingAd){
             UnlockForAd.inst.finishedAd += onFinishedAd;
+            UnlockForAd.inst.skippedAd += unsubscribe;
+            UnlockForAd.inst.failedAd += unsubscribe;
             UnlockForAd.inst.ShowRewardedAd();
         }
     }
 
-    protected virtual void onFinishedAd(){
+    // A skipped or failed ad unhooks this button too, so another button's ad doesn't unlock it.
+    void unsubscribe(){
         UnlockForAd.inst.finishedAd -= onFinishedAd;
+        UnlockForAd.inst.skippedAd -= unsubscribe;
+        UnlockForAd.inst.failedAd -= unsubscribe;
+    }
+
+    protected virtual void onFinishedAd(){
+        unsubscribe();
         //access unlocking
         PlayerPrefs.SetInt(keyToUnlock,1);
         

@@ -14,7 +14,7 @@ public class BalloonUltra : UltraEvent
 		Balloon bal = Instantiate( balloonInst, pos, Quaternion.identity );
 		bal.init( owner );
 
-		while( bal.alive ) {
+		while( bal!=null && bal.alive ) {
 			yield return null;
 		}
 	}

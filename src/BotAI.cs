@@ -142,9 +142,9 @@ public class BotAI : MonoBehaviour
 
     bool haveBulletInFront()
     {
-        Vector3 p1 = new Vector3(transform.position.x - (checkBoxSize.x - 1) * myChar.side,
+        Vector3 p1 = new Vector3(transform.position.x - checkBoxSize.x * myChar.side,
                                    transform.position.y - checkBoxSize.y / 2);
-        Vector3 p2 = new Vector3(transform.position.x - 1 * myChar.side,
+        Vector3 p2 = new Vector3(transform.position.x,
                                    transform.position.y + checkBoxSize.y / 2);
         Debug.DrawLine(p1, p2, Color.green);
         Collider2D col = Physics2D.OverlapArea(p1, p2, 1024);

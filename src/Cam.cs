@@ -19,6 +19,7 @@ public class Cam : MonoBehaviour
 		private Vector3 shakeDir;
 		private float shakeForce;
 		private Vector3 savedShakePos;
+		private IEnumerator shakeTimer;
 		private Vector3 velocity;
 		private float widthVel;
 
@@ -50,7 +51,7 @@ public class Cam : MonoBehaviour
 
 		void LateUpdate ()
 		{
-				Vector3 targ = Vector3.zero;
+				Vector3 targ = targetPos;
 				targ.z = tr.position.z;
 				tr.position = Vector3.SmoothDamp (tr.position, targ, ref velocity, smoothTime);
 
@@ -91,8 +92,13 @@ public class Cam : MonoBehaviour
 		{
 				shakeDir = dir;
 				shakeForce = force;
-				savedShakePos = tr.position;
-				StartCoroutine (ShakeTimer (duration));
+				if (shaking) {
+						StopCoroutine (shakeTimer);
+				} else {
+						savedShakePos = tr.position;
+				}
+				shakeTimer = ShakeTimer (duration);
+				StartCoroutine (shakeTimer);
 		}
 
 		private IEnumerator ShakeTimer (float duration)

@@ -31,6 +31,10 @@ public class Ceiling : MonoBehaviour
 
 	public void goIn() {
 		if( goingIn==null ) {
+			if( goingAway!=null ) {
+				StopCoroutine( goingAway );
+				goingAway = null;
+			}
 			myViewRend.gameObject.SetActive( true );
 
 			alive = true;

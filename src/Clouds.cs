@@ -36,6 +36,10 @@ public class Clouds : MonoBehaviour
 		mySfxSrc.PlayOneShot(inSfx);
 
 		if( goingIn==null ) {
+			if( goingAway!=null ) {
+				StopCoroutine( goingAway );
+				goingAway = null;
+			}
 			foreach( SpriteRenderer rend in myViewRends ) {
 				rend.sharedMaterial.SetFloat("_AppearAmount", 0);
 				rend.gameObject.SetActive( true );

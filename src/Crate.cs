@@ -145,6 +145,7 @@ public class Crate : MonoBehaviour
     {
         myDamage.destroyedEvent -= onDestroyed;
         myDamage.damagedEvent -= onDamaged;
+        camPassComp.passedEvent -= OnCamPassed;
         gameObject.SetActive(false);
     }
 }

@@ -55,7 +55,7 @@ public class CrateManager : MonoBehaviour
         // view.
         float maxDimention = (Mathf.Max(Cam.inst.height, Cam.inst.width)) * 2;
         float randomAngle = Random.value * 360;
-        Vector3 crate_pos = new Vector3(Mathf.Cos(randomAngle * Mathf.Rad2Deg), Mathf.Sin(randomAngle * Mathf.Rad2Deg)) * maxDimention;
+        Vector3 crate_pos = new Vector3(Mathf.Cos(randomAngle * Mathf.Deg2Rad), Mathf.Sin(randomAngle * Mathf.Deg2Rad)) * maxDimention;
         // Giving -crate_pos as the direction sends the crate through the origin.
         getCrate().init(crate_pos, -crate_pos);
     }

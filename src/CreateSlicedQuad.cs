@@ -22,8 +22,9 @@ public class CreateSlicedQuad : MonoBehaviour {
 	[ContextMenu("Create Quad")]
 	public virtual void create() {
 		// The mesh is cleared and rebuilt in place, so every object that shares this mesh asset
-		// changes with it.
+		// changes with it; an object with no mesh yet gets a new one.
 		Mesh mesh = mf.sharedMesh;
+		if ( mesh==null ) mf.sharedMesh = mesh = new Mesh();
 		mesh.Clear();
 		
 		float _width = 1f;

@@ -1,5 +1,5 @@
 /*
- * Deactivates the object it sits on as soon as it starts.
+ * Deactivates the object it sits on as soon as it starts, in Android builds only.
  */
 using UnityEngine;
 
@@ -7,6 +7,8 @@ public class DisableOnAndroid : MonoBehaviour
 {
     void Start()
     {
+#if UNITY_ANDROID
         gameObject.SetActive(false);
+#endif
     }
 }

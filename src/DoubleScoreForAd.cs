@@ -15,13 +15,22 @@ public class DoubleScoreForAd : MonoBehaviour
         if (!UnlockForAd.inst.showingAd)
         {
             UnlockForAd.inst.finishedAd += onFinishedAd;
+            UnlockForAd.inst.skippedAd += unsubscribe;
+            UnlockForAd.inst.failedAd += unsubscribe;
             UnlockForAd.inst.ShowRewardedAd();
         }
+    }
+    // A skipped or failed ad unhooks the reward too, so a later ad doesn't double the gold.
+    void unsubscribe()
+    {
+        UnlockForAd.inst.finishedAd -= onFinishedAd;
+        UnlockForAd.inst.skippedAd -= unsubscribe;
+        UnlockForAd.inst.failedAd -= unsubscribe;
     }
     void onFinishedAd()
     {
         // Unhooks first so a later ad does not run this reward again.
-        UnlockForAd.inst.finishedAd -= onFinishedAd;
+        unsubscribe();
 
         MoneyCrates.inst.doubleGainAmount();
 

@@ -8,12 +8,21 @@ public class GetCoinsForAd : MonoBehaviour
 
 		if( !UnlockForAd.inst.showingAd ) {
 			UnlockForAd.inst.finishedAd += onFinishedAd;
+			UnlockForAd.inst.skippedAd += unsubscribe;
+			UnlockForAd.inst.failedAd += unsubscribe;
 			UnlockForAd.inst.ShowRewardedAd();
 		}
 	}
 
-	void onFinishedAd() {
+	// A skipped or failed ad unhooks it too, so a later ad grants the coins once.
+	void unsubscribe() {
 		UnlockForAd.inst.finishedAd -= onFinishedAd;
+		UnlockForAd.inst.skippedAd -= unsubscribe;
+		UnlockForAd.inst.failedAd -= unsubscribe;
+	}
+
+	void onFinishedAd() {
+		unsubscribe();
 
 		MoneyCrates.inst.addCrates( 50 );
 	}

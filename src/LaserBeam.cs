@@ -39,7 +39,7 @@ public class LaserBeam : MonoBehaviour
 		{
 				quickExit = false;
 
-				lifeDuration = defLifeDuration + defLifeDuration * (Random.value - 0.5f) * 0.1f;
+				this.lifeDuration = lifeDuration + lifeDuration * (Random.value - 0.5f) * 0.1f;
 				loopduration = defLoopDuration + defLoopDuration * (Random.value - 0.5f) * 0.1f;
 				wakeUpDuration = defWakeUpDuration + defWakeUpDuration * (Random.value - 0.5f) * 0.1f;
 				fallAsleepDuration = defFallAsleepDuration + defFallAsleepDuration * (Random.value - 0.5f) * 0.1f;
@@ -52,7 +52,7 @@ public class LaserBeam : MonoBehaviour
 				endParts = Instantiate (endParticlesInst, targPos + Vector3.forward, Quaternion.identity) as ParticleSystem;
 				endParts.transform.SetParent (transform);
 				updateSize ();
-				Cam.inst.Shake (0.06f, lifeDuration + wakeUpDuration + fallAsleepDuration, Vector3.zero);
+				Cam.inst.Shake (0.06f, this.lifeDuration + wakeUpDuration + fallAsleepDuration, Vector3.zero);
 				turnOn ();
 		}
 
@@ -91,6 +91,7 @@ public class LaserBeam : MonoBehaviour
 
 		private void destroyme ()
 		{
+				targSpawner.chDiedEvent -= onCharDied;
 				Destroy (gameObject);
 		}
 
@@ -120,7 +121,6 @@ public class LaserBeam : MonoBehaviour
 
 		private IEnumerator Life ()
 		{
-				working = true;
 				float startTime = Time.time;
 				while (working && (Time.time - startTime < lifeDuration || isInfinite)) {
 						float lifetime = (Time.time - startTime) / loopduration;
@@ -179,12 +179,12 @@ public class LaserBeam : MonoBehaviour
 				green *= normalize;
 				blue *= normalize;
 
-				mr.material.SetVector ("_ChannelFactor", new Vector4 (red, green, 0, 1));
+				mr.material.SetVector ("_ChannelFactor", new Vector4 (red, green, blue, 1));
 		}
 
 		public void turnOn ()
 		{
-
+				working = true;
 				mr.material.SetVector ("_Range", defRange);
 				mr.material.SetFloat ("_ClipRange", defClipRange);
 				mr.material.SetVector ("_ChannelFactor", new Vector4 (1, 0, 0, 1));

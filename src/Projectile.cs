@@ -44,6 +44,12 @@ public class Projectile : MonoBehaviour {
         GameRound.inst.roundOverEvent += onFinishedRound;
     }
 
+    protected virtual void OnDestroy() {
+        Match.inst.finishedMatchEvent -= onFinishedMatch;
+        GameRound.inst.allReadyEvent -= onPlayersReady;
+        GameRound.inst.roundOverEvent -= onFinishedRound;
+    }
+
     private void onFinishedRound() {
         makeDisapear();
     }
@@ -57,7 +63,7 @@ public class Projectile : MonoBehaviour {
     }
 
     protected virtual void Update() {
-        if (Pause.inst.IsPaused) {
+        if (Pause.inst.IsPaused || collided) {
             return;
         }
 
@@ -133,6 +139,7 @@ public class Projectile : MonoBehaviour {
     }
 
     protected void onFinishedInit() {
+        view.finishedAnim -= onFinishedInit;
         view.Play("shoot");
     }
 

@@ -72,7 +72,7 @@ public class RobotShoot : PlayerShoot {
             if (!markerInitialized) {
                 yield return null;
             } else {
-                shootDir = (targetPosObj.position - transform.position) * Time.deltaTime;
+                shootDir = (targetPosObj.position - transform.position).normalized;
 
                 if (shoot) {
                     onShotMade();

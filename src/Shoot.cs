@@ -50,7 +50,7 @@ public class Shoot : MonoBehaviour {
 
     protected virtual IEnumerator shooting() {
         while (owner.alive) {
-            shootDir = objDirection.right * Time.deltaTime * -Mathf.Sign(transform.position.x);
+            shootDir = objDirection.right * -Mathf.Sign(transform.position.x);
             if (shoot) {
                 onShotMade();
                 int seq = 0;

@@ -46,6 +46,11 @@ public class Thief : MonoBehaviour {
         Match.inst.finishedMatchEvent += onFinishedMatch;
     }
 
+    void OnDestroy()
+    {
+        Match.inst.finishedMatchEvent -= onFinishedMatch;
+    }
+
     void onFinishedMatch()
     {
         inGame = false;

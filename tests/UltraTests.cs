@@ -91,6 +91,11 @@ public class UltraTests
 		Assert.Contains("buttons: PauseBtn DebugUltraShot\n", Enter());
 		Assert.Matches("Instruction: shoot to use:  [A-Z ]+\n", Play.Do("press DebugUltraShot", "show"));
 		Assert.Single(Engine.Find<UseUltra>());
+		// Its beam wakes up, lives and falls asleep: some six seconds in all.
+		Play.Do("wait 5");
+		Assert.Single(Engine.Find<LaserBeam>());
+		Play.Do("wait 2");
+		Assert.Empty(Engine.Find<LaserBeam>());
 		Assert.EndsWith("buttons: PauseBtn BackPauseBtn\n", Play.Do("press PauseBtn", "show"));
 	}
 
@@ -163,6 +168,12 @@ public class UltraTests
 		Assert.True(right.myDamage.health == 2 && left.myDamage.health == 3);
 		Play.Do("wait 6", "touch 1600 200", "wait 1");
 		Assert.True(right.myDamage.health == 2 && !Ceiling.inst.myViewRend.gameObject.activeSelf);
+		// Called again while it goes away, it comes back down and stays.
+		Ultra(UltraType.ceiling, "CEILING");
+		Play.Do("wait 4.9");
+		UltraEventCreator.inst.createThisEventNow(GameRound.inst.leftSpawner, UltraType.ceiling);
+		Play.Do("wait 2");
+		Assert.True(Ceiling.inst.alive && Ceiling.inst.myViewRend.gameObject.activeSelf && Ceiling.inst.sfxSrc.isPlaying);
 	}
 
 	[Fact]

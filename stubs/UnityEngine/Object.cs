@@ -112,6 +112,7 @@ namespace UnityEngine
 			active = false;
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
 			transform.SetParent(null);
+			foreach (Component c in components.ToArray()) if (c is Behaviour b && b.awoken) Engine.Send(b, "OnDestroy");
 			foreach (Component c in components) c.destroyed = true;
 			destroyed = true;
 			Engine.objects.Remove(this);
@@ -130,6 +131,7 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			if (this is Behaviour b && b.enabled && go.activeInHierarchy) Engine.Send(b, "OnDisable");
+			if (this is Behaviour a && a.awoken) Engine.Send(a, "OnDestroy");
 			destroyed = true;
 			go.components.Remove(this);
 		}
