@@ -131,7 +131,6 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			if (this is Behaviour b && b.enabled && go.activeInHierarchy) Engine.Send(b, "OnDisable");
-			if (this is Behaviour a && a.awoken) Engine.Send(a, "OnDestroy");
 			destroyed = true;
 			go.components.Remove(this);
 		}
