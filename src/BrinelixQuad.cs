@@ -87,7 +87,7 @@ public class BrinelixQuad : MonoBehaviour {
 
 		List<Vector3> vec = new List<Vector3>();
 
-		int vertices_count = (int)(90f/(float)cornerDeltaAngle);
+		int vertices_count = (int)(90f/cornerDeltaAngle);
 
 		Vector3 newVertex = currVec;
 

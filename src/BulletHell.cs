@@ -26,7 +26,7 @@ public class BulletHell : UltraEvent
     }
     protected UltraBullet getUnusedBullet()
     {
-        UltraBullet bullet = Instantiate(bulletInst, Vector3.zero, Quaternion.identity) as UltraBullet;
+        UltraBullet bullet = Instantiate(bulletInst, Vector3.zero, Quaternion.identity);
         return bullet;
     }
 }

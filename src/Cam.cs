@@ -62,7 +62,7 @@ public class Cam : MonoBehaviour
 						tr.position = pos;
 				}
 
-				float targWidth = (float)myScaler.targetWidth;
+				float targWidth = myScaler.targetWidth;
 				SpringAnim.springFloat (ref targWidth, ref widthVel, this.targWidth, 0.8f, 4 * Mathf.PI, Time.deltaTime);
 				myScaler.targetWidth = ((int)Mathf.Ceil (targWidth));
 				if (camPosUpdatedEvent != null) {
@@ -76,7 +76,7 @@ public class Cam : MonoBehaviour
 		}
 
 		public float width {
-				get { return ((float)Screen.width) * height / Screen.height; }
+				get { return Screen.width * height / Screen.height; }
 		}
 
 

@@ -128,7 +128,7 @@ public class Ceiling : MonoBehaviour
 
 		Debug.Log("is the sky damagable: "+dmg);
 
-		if( (bool)dmg ) {
+		if( dmg ) {
 			dmg.Damage(1, null);
 		}
 	}

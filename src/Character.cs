@@ -134,7 +134,7 @@ public class Character : BaseChar
         {
             if (transform.position.y + size.y < Cam.inst.tr.position.y - Cam.inst.height)
             {
-                myDamage.Damage(999, ((Character)myself).mySpawner.getEnemy());
+                myDamage.Damage(999, myself.mySpawner.getEnemy());
             }
         }
 

@@ -36,7 +36,7 @@ public class CoinDropper : MonoBehaviour
 			{
 				// drop one coin
 				Vector3 pos = new Vector3(Cam.inst.tr.position.x + Random.Range( - Cam.inst.width,Cam.inst.width),	Cam.inst.tr.position.y + Random.Range( - Cam.inst.height,Cam.inst.height));
-				CrateCoin c = Instantiate(crateCoinInst, pos, Quaternion.identity) as CrateCoin;
+				CrateCoin c = Instantiate(crateCoinInst, pos, Quaternion.identity);
 				c.init(true,1);
 				
 				toDropYet -- ;

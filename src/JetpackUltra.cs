@@ -11,7 +11,7 @@ public class JetpackUltra : UltraEvent {
         if (Jetpack.inst != null && Jetpack.inst.hasThisOwner(owner)) {
             jet = Jetpack.inst;
         } else {
-            jet = Instantiate(jetpackInst, owner.transform.position, Quaternion.identity) as Jetpack;
+            jet = Instantiate(jetpackInst, owner.transform.position, Quaternion.identity);
             jet.init(owner);
         }
 

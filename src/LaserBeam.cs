@@ -49,7 +49,7 @@ public class LaserBeam : MonoBehaviour
 				targSpawner = _targSpawner;
 				targSpawner.chDiedEvent += onCharDied;
 				transform.position = targPos;
-				endParts = Instantiate (endParticlesInst, targPos + Vector3.forward, Quaternion.identity) as ParticleSystem;
+				endParts = Instantiate (endParticlesInst, targPos + Vector3.forward, Quaternion.identity);
 				endParts.transform.SetParent (transform);
 				updateSize ();
 				Cam.inst.Shake (0.06f, this.lifeDuration + wakeUpDuration + fallAsleepDuration, Vector3.zero);

@@ -114,7 +114,7 @@ public class Match : MonoBehaviour
 
 				for (int i = 0; i < 5; i++) {
 						Vector3 pos = loserPos + (Vector3)Random.insideUnitCircle * 2;
-						Explosion e = Instantiate (explosionInst, pos, Quaternion.identity) as Explosion;
+						Explosion e = Instantiate (explosionInst, pos, Quaternion.identity);
 						e.init (pos, 0, false);
 						Cam.inst.Shake (0.4f, explosionInst.dur / 3, Vector3.zero);
 						yield return new WaitForSeconds (Random.value * 0.4f);

@@ -34,7 +34,7 @@ public class MoneyBank : MonoBehaviour
 
 		public Coin getCoin ()
 		{
-				Coin c = Instantiate (coinInst, transform.position, Quaternion.identity) as Coin;
+				Coin c = Instantiate (coinInst, transform.position, Quaternion.identity);
 				return c;
 		}
 

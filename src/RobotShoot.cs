@@ -64,8 +64,8 @@ public class RobotShoot : PlayerShoot {
 
     protected override IEnumerator shooting() {
         while (owner.alive) {
-            if (!markerInitialized && ((Character)owner).mySpawner.getEnemy() != null) {
-                targetPosObj.position = ((Character)owner).mySpawner.getEnemy().transform.position + Vector3.up;
+            if (!markerInitialized && owner.mySpawner.getEnemy() != null) {
+                targetPosObj.position = owner.mySpawner.getEnemy().transform.position + Vector3.up;
                 markerInitialized = true;
             }
 

@@ -6,7 +6,7 @@ public class ShieldUltra : UltraEvent {
     public ShieldUltraObj shieldUltraObjInst;
 
     protected override IEnumerator doUltra() {
-        ShieldUltraObj sh = Instantiate(shieldUltraObjInst, owner.transform.position, Quaternion.identity) as ShieldUltraObj;
+        ShieldUltraObj sh = Instantiate(shieldUltraObjInst, owner.transform.position, Quaternion.identity);
         sh.init(owner);
 
         while (sh.alive) {

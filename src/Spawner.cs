@@ -183,7 +183,7 @@ public class Spawner : MonoBehaviour {
 			Instruction.inst.clearRightInstruction();
 		}
 		arrived = false;
-		pl = Instantiate(plInst, handFinishPos.position, Quaternion.identity) as Character;
+		pl = Instantiate(plInst, handFinishPos.position, Quaternion.identity);
 		pl.Init(handFinishPos.position, playerPrefix, myself);
 		pl.transform.SetParent(transform);
 		SoundManager.inst.PlayClip(spawnSound,true);

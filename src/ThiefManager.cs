@@ -60,7 +60,7 @@ public class ThiefManager : MonoBehaviour {
 			}
 			else
 			{
-				Thief th = Instantiate( thiefInst, transform.position, Quaternion.identity ) as Thief;
+				Thief th = Instantiate( thiefInst, transform.position, Quaternion.identity );
 				th.transform.SetParent(transform.parent);
 				Vector3 targpos = (MoneyBankPlatform.inst.centerPos) + new Vector3( Random.Range(-MoneyBankPlatform.inst.thiefZoneSize.x, MoneyBankPlatform.inst.thiefZoneSize.x),  Random.Range(-MoneyBankPlatform.inst.thiefZoneSize.y, MoneyBankPlatform.inst.thiefZoneSize.y) )/2f;
 				Vector3 startpos = targpos;

@@ -19,7 +19,7 @@ public abstract class UltraEvent : MonoBehaviour
         {
             Vector3 pos = Cam.inst.transform.position;
             pos.z = transform.position.z;
-            WarningSign ws = Instantiate(warningSignInst, pos, Quaternion.identity) as WarningSign;
+            WarningSign ws = Instantiate(warningSignInst, pos, Quaternion.identity);
             ws.init(delayTime, myName);
             yield return new WaitForSeconds(delayTime);
         }

@@ -60,7 +60,7 @@ public class UltraEventCreator : MonoBehaviour
         }
         Vector3 spawnPos = chOwner.myPlayer.transform.position;
         spawnPos.z = 2f;
-        UseUltra usUltra = Instantiate(useUltraInst, spawnPos, Quaternion.identity) as UseUltra;
+        UseUltra usUltra = Instantiate(useUltraInst, spawnPos, Quaternion.identity);
         usUltra.init(chOwner, whatUltra);
 
         CoinDropper.inst.dropCoins(2);
@@ -70,31 +70,31 @@ public class UltraEventCreator : MonoBehaviour
         UltraEvent _createdEvent = null;
         if (targEvent.Equals(UltraType.bullethell))
         {
-            _createdEvent = Instantiate(bulletHellInst, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(bulletHellInst, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.fallsteroid))
         {
-            _createdEvent = Instantiate(fallsteroidInst, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(fallsteroidInst, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.jetpack))
         {
-            _createdEvent = Instantiate(jetpackUltraInst, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(jetpackUltraInst, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.shield))
         {
-            _createdEvent = Instantiate(shieldUltraIns, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(shieldUltraIns, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.ceiling))
         {
-            _createdEvent = Instantiate(ceilingUltraIns, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(ceilingUltraIns, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.clouds))
         {
-            _createdEvent = Instantiate(cloudsUltraIns, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(cloudsUltraIns, Vector3.zero, Quaternion.identity);
         }
         else if (targEvent.Equals(UltraType.balloon))
         {
-            _createdEvent = Instantiate(balloonUltraIns, Vector3.zero, Quaternion.identity) as UltraEvent;
+            _createdEvent = Instantiate(balloonUltraIns, Vector3.zero, Quaternion.identity);
         }
         if (ultraCreated != null)
         {
