@@ -26,7 +26,6 @@ public class BulletHell : UltraEvent
     }
     protected UltraBullet getUnusedBullet()
     {
-        UltraBullet bullet = Instantiate(bulletInst, Vector3.zero, Quaternion.identity);
-        return bullet;
+        return Instantiate(bulletInst, Vector3.zero, Quaternion.identity);
     }
 }

@@ -354,8 +354,7 @@ public class Character : BaseChar
     {
         get
         {
-            float healthPerc = Mathf.Clamp01(myDamage.health / myDamage.maxHealth);
-            return healthPerc;
+            return Mathf.Clamp01(myDamage.health / myDamage.maxHealth);
         }
     }
 

@@ -18,8 +18,6 @@ public class Crown : MonoBehaviour
 		{
 				transform.position = Vector2.one * 100;
 				targPos = transform.position;
-				transform.position = Vector2.one * 100;
-				targPos = transform.position;
 				velocity = Vector3.zero;
 		}
 

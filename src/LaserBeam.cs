@@ -168,9 +168,8 @@ public class LaserBeam : MonoBehaviour
 				destroyme ();
 		}
 
-		private void updateChannelFactor (float lifeTime)
+		private void updateChannelFactor (float lifetime)
 		{
-				float lifetime = lifeTime;
 				float red = Mathf.Sin (lifetime * 2 * Mathf.PI) * 0.5f + 0.4f;
 				float green = Mathf.Sin ((lifetime + 1 / 3f) * 2 * Mathf.PI) * 0.5f + 0.4f;
 				float blue = Mathf.Sin ((lifetime + 2 / 3f) * 2 * Mathf.PI) * 0.5f + 0.4f;
@@ -216,8 +215,7 @@ public class LaserBeam : MonoBehaviour
 
 		float distToTargChar {
 				get {
-						float dist = topSidePos.y - targSpawner.myPlayer.transform.position.y + 0.5f;
-						return dist;
+						return topSidePos.y - targSpawner.myPlayer.transform.position.y + 0.5f;
 				}
 		}
 }

@@ -29,8 +29,7 @@ public class Mode : MonoBehaviour {
 
 	public modeType getCurrModeType()
 	{
-		int kek = PlayerPrefs.GetInt(prefsKey);
-		return (modeType)kek;
+		return (modeType)PlayerPrefs.GetInt(prefsKey);
 	}
 
 	public void setSingleMode()

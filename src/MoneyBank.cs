@@ -34,8 +34,7 @@ public class MoneyBank : MonoBehaviour
 
 		public Coin getCoin ()
 		{
-				Coin c = Instantiate (coinInst, transform.position, Quaternion.identity);
-				return c;
+				return Instantiate (coinInst, transform.position, Quaternion.identity);
 		}
 
 		public void loseCoin ()

@@ -65,8 +65,7 @@ public class MoneyCrates : MonoBehaviour
 	}
 
 	public bool canSpendAmount(int amount) {
-		int targ = crateAmount-amount;
-		return targ>=0;
+		return crateAmount-amount>=0;
 	}
 
 	public void doubleGainAmount() {

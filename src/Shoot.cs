@@ -97,8 +97,7 @@ public class Shoot : MonoBehaviour {
     }
 
     protected Projectile getUnusedBullet() {
-        Projectile s = Instantiate(bulletInst, Vector3.zero, Quaternion.identity);
-        return s;
+        return Instantiate(bulletInst, Vector3.zero, Quaternion.identity);
     }
 
     protected virtual void Update() {

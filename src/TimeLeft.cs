@@ -94,7 +94,7 @@ public class TimeLeft : MonoBehaviour
     {
         if (refChar == null)
             return hidePos();
-        Vector3 _posHere = refChar.transform.position + Vector3.up * refChar.getSize().y * 2.5f; ;
+        Vector3 _posHere = refChar.transform.position + Vector3.up * refChar.getSize().y * 2.5f;
         _posHere.z = transform.position.z;
         return _posHere;
     }

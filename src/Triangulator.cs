@@ -64,10 +64,8 @@ public class Triangulator{
 		/// directly. It draws the ring scaled 0.9 toward the origin and the candidate's edges, and
 		/// at the end draws consecutive triangle entries in magenta for 10 s.
 		/// </summary>
-		IEnumerator TriangulationProcess(List<int> id, List<Vector3> vs){
+		IEnumerator TriangulationProcess(List<int> inds, List<Vector3> verts){
 			bool ccwDir = IsPolygonCCW();
-			List<int> inds = id;
-			List<Vector3> verts = vs;
 			float delayTime = 1f;
 			for (int i = 0; inds.Count>2; i++){
 				int vertA = inds[i % inds.Count];
@@ -128,8 +126,7 @@ public class Triangulator{
 	private bool ContainVertices(Vector3 a, Vector3 b, Vector3 c){
 		for (int i = 0; i<vertices.Count; i++){
 			if (vertices[i] != a && vertices[i] != b && vertices[i] != c){
-				bool pit = PointInTriangle(vertices[i], a, b, c);
-				if (pit) {
+				if (PointInTriangle(vertices[i], a, b, c)) {
 					return true;
 				}
 			}

@@ -77,9 +77,7 @@ public class UltraBullet : Projectile
 
     protected override void OnCollision(Collider2D otherCol)
     {
-        float x = -velocity.x;
-        float y = -velocity.y;
-        float a = Mathf.Atan2(y, x) * Mathf.Rad2Deg;
+        float a = Mathf.Atan2(-velocity.y, -velocity.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, a);
 
         Damagable otherDamagable = otherCol.transform.GetComponent<Damagable>();
