@@ -63,7 +63,7 @@ public class CrateManager : MonoBehaviour
     /// Spawns at once and restarts the interval, so the next timed crate follows a full random
     /// delay later.
     /// </summary>
-    public void makeCreateNow()
+    public void makeCrateNow()
     {
         generateCrate();
         generateSpawnTime();

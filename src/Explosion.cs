@@ -37,7 +37,7 @@ public class Explosion : MonoBehaviour
         loopduration = defloopduration + defloopduration * (Random.value - 0.5f) * 0.1f;
         // Radius varies by up to 19% either way, so the default 1 becomes 0.81 to 1.19.
         explosionRadius = defExplosionRadius + defExplosionRadius * (Random.value - 0.5f) * 0.38f;
-        bool returnvar = false;
+        bool hitChar = false;
         if (hitStuff)
         {
             Collider2D[] cols = Physics2D.OverlapCircleAll(pos, explosionRadius, collisionMask);
@@ -51,7 +51,7 @@ public class Explosion : MonoBehaviour
 
                     // The return value reports whether any Character was caught, not whether
                     // anything was hit.
-                    if (ch != null) { returnvar = true;}
+                    if (ch != null) { hitChar = true;}
                       
                     // 999 damage is meant to destroy anything caught in the blast.
                     dmg.Damage(999);
@@ -60,7 +60,7 @@ public class Explosion : MonoBehaviour
         }    
         StartCoroutine(Life());
 
-        return returnvar ;
+        return hitChar;
     }
     IEnumerator Life()
     {

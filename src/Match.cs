@@ -75,8 +75,8 @@ public class Match : MonoBehaviour
 		private void finishMatch ()
 		{
 				MoneyCrates.inst.stopGaining ();
-				bool longerTimeLeftAlive = leftSpawner.Count > rightSpawner.Count;
-				if (longerTimeLeftAlive) {
+				bool leftWon = leftSpawner.Count > rightSpawner.Count;
+				if (leftWon) {
 						leftSpawner.youwon ();
 						rightSpawner.youlost ();
 						blowUpLoser (rightSpawner.playerPos);
@@ -85,7 +85,7 @@ public class Match : MonoBehaviour
 						leftSpawner.youlost ();
 						blowUpLoser (leftSpawner.playerPos);
 				}
-				WinnerLight.inst.init (longerTimeLeftAlive ? leftSpawner.playerPos : rightSpawner.playerPos);
+				WinnerLight.inst.init (leftWon ? leftSpawner.playerPos : rightSpawner.playerPos);
 
 				if (finishedMatchEvent != null) {
 						finishedMatchEvent ();

@@ -233,7 +233,7 @@ public class Spawner : MonoBehaviour {
 	{
 		if( Random.value > 0.8f )
 		{
-			healthCrater.makeCreateNow();
+			healthCrater.makeCrateNow();
 		}
 	}
 
