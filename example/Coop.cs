@@ -1,4 +1,4 @@
-// Coop (job 21) in a level's scene: the money bank on its platform in the middle, with its coin
+// Coop in a level's scene: the money bank on its platform in the middle, with its coin
 // count, and the thief manager; thieves hang over the bank, above a standing player's shot, so a
 // player jumps to hit one. The thief and the bank's coin are prefabs, built once as assets.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Crates, ultras and obstacles in a level's scene (jobs 17 to 20): the crate manager, each side's
+// Crates, ultras and obstacles in a level's scene: the crate manager, each side's
 // four ultra-crate icons, the ultra creator with its seven ultras, the ceiling and clouds they
 // bring in, the debug button that offers an ultra, and a destructible obstacle hanging mid-air,
 // over a standing player's shot. The crate and the ultras are prefabs, built once as assets.

@@ -1,4 +1,4 @@
-// Coop (job 21), played from the start as two players type it: touches at screen pixels (left
+// Coop, played from the start as two players type it: touches at screen pixels (left
 // low jumps, left high shoots; the same on the right) and the join keys.
 using System;
 using System.Linq;
@@ -20,7 +20,7 @@ public class CoopTests
 
 	// Plays the commands again and again, at most n times, until done.
 	[Fact]
-	public void Job21_ThievesEmptyTheBankThePanelShowsTimeKillsAndGoldADeadPlayerStaysOut()
+	public void ThievesEmptyTheBankThePanelShowsTimeKillsAndGoldADeadPlayerStaysOut()
 	{
 		Start();
 		Spawner left = GameRound.inst.leftSpawner;

@@ -1,4 +1,4 @@
-// A level (jobs 11 to 16, 22 to 24), played from the start as players type it: from the menu into
+// A level, played from the start as players type it: from the menu into
 // level 1, then touches at screen pixels (left low jumps, left high shoots; the same on the right),
 // the join keys and the screen's buttons.
 using System;
@@ -32,7 +32,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job11_ATapOnASideOrItsJumpKeyBringsThatSidesCharacterIn()
+	public void ATapOnASideOrItsJumpKeyBringsThatSidesCharacterIn()
 	{
 		Play.Boot();
 		Enter();
@@ -51,7 +51,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job12_BothInCountsDownThenShootingStarts()
+	public void BothInCountsDownThenShootingStarts()
 	{
 		Play.Boot();
 		Enter();
@@ -68,7 +68,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job13_ATapLowJumpsAgainInTheAirLandsWithDustAndRidesThePlatform()
+	public void ATapLowJumpsAgainInTheAirLandsWithDustAndRidesThePlatform()
 	{
 		Play.Boot();
 		Enter();
@@ -93,7 +93,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job14_ThreeHitsShieldWarnKillScoreAndTheDeadSideJoinsAgain()
+	public void ThreeHitsShieldWarnKillScoreAndTheDeadSideJoinsAgain()
 	{
 		Play.Boot();
 		Enter();
@@ -117,7 +117,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job15_FirstToFiveWinsCrownLightBlastPanelAndCoins()
+	public void FirstToFiveWinsCrownLightBlastPanelAndCoins()
 	{
 		Play.Boot();
 		Enter("Pvp", 1);
@@ -138,7 +138,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job16_InSingleModeABotJoinsOnTheRightJumpsAndShoots()
+	public void InSingleModeABotJoinsOnTheRightJumpsAndShoots()
 	{
 		Play.Boot();
 		Enter("Single");
@@ -155,7 +155,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job22_PauseFreezesThePlayEscapeResumesBackGoesToTheMenu()
+	public void PauseFreezesThePlayEscapeResumesBackGoesToTheMenu()
 	{
 		Play.Boot();
 		Enter();
@@ -176,7 +176,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job23_AfterTheMatchEscapeBackAndReplayLeaveWithASkippableAdEverySixthMove()
+	public void AfterTheMatchEscapeBackAndReplayLeaveWithASkippableAdEverySixthMove()
 	{
 		Play.Boot(() => PlayerPrefs.SetInt("gomenuamount", 3));
 		Enter("Pvp", 1);
@@ -200,7 +200,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job24_ARewardedAdOnThePanelInSingleModeDoublesTheGoldGained()
+	public void ARewardedAdOnThePanelInSingleModeDoublesTheGoldGained()
 	{
 		Play.Boot();
 		Enter("Single");

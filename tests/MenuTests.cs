@@ -1,4 +1,4 @@
-// The menu scene "game" (jobs 1 to 10), played from the start as a player types it.
+// The menu scene "game", played from the start as a player types it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -29,7 +29,7 @@ public class MenuTests
 	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
 	[Fact]
-	public void Job1_ScreensGoForwardAndBackEscapeGoesBackAndQuitsOnWelcome()
+	public void ScreensGoForwardAndBackEscapeGoesBackAndQuitsOnWelcome()
 	{
 		Play.Boot();
 		Assert.Equal(Welcome, Buttons());
@@ -49,7 +49,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job2_ModeIsChosenStoredAndKeptIntoTheLevel()
+	public void ModeIsChosenStoredAndKeptIntoTheLevel()
 	{
 		Play.Boot(() => PlayerPrefs.SetInt("mode", (int)modeType.coop));
 		Assert.Equal(modeType.single, Mode.inst.getCurrModeType());
@@ -65,7 +65,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job3_EachSideStepsThroughAllCharactersAndALockedOneKeepsNextOff()
+	public void EachSideStepsThroughAllCharactersAndALockedOneKeepsNextOff()
 	{
 		Play.Boot();
 		Go("Play", "ModeNext");
@@ -86,7 +86,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job4_LockedCharacterOrLevelIsBoughtWithCratesOrThePricePops()
+	public void LockedCharacterOrLevelIsBoughtWithCratesOrThePricePops()
 	{
 		Play.Boot(() => PlayerPrefs.SetInt("cratesnow", 120));
 		Go("Play", "ModeNext");
@@ -109,7 +109,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job5_LevelIsChosenOnceOpenAndNextLoadsIt()
+	public void LevelIsChosenOnceOpenAndNextLoadsIt()
 	{
 		Play.Boot(() => PlayerPrefs.SetInt("cratesnow", 60));
 		Go("Play", "ModeNext", "CharNext");
@@ -127,7 +127,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job6_ShopOpensFromCharactersOrLevelsGoesBackThereAndShowsTheCrates()
+	public void ShopOpensFromCharactersOrLevelsGoesBackThereAndShowsTheCrates()
 	{
 		Play.Boot(() => PlayerPrefs.SetInt("cratesnow", 7));
 		Go("Play", "ModeNext");
@@ -139,9 +139,9 @@ public class MenuTests
 		Assert.Equal(Levels, Buttons("key Escape"));
 	}
 
-	// Also issue 5's test: unpaid nothing is granted; with billing answering paid each product is.
+	// Unpaid nothing is granted; with billing answering paid each product is.
 	[Fact]
-	public void Job7_StoreShowsPricesGrantsNothingUnpaidAndEachProductWhenPaid()
+	public void StoreShowsPricesGrantsNothingUnpaidAndEachProductWhenPaid()
 	{
 		Play.Boot();
 		Go("Play", "ModeNext", "CharShop");
@@ -164,7 +164,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job8_RewardedAdAdds50CratesEachTime()
+	public void RewardedAdAdds50CratesEachTime()
 	{
 		Play.Boot();
 		Go("Play", "ModeNext", "CharShop");
@@ -175,7 +175,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job9_SoundAndFullScreenSwitchAreStoredAndIconsFollow()
+	public void SoundAndFullScreenSwitchAreStoredAndIconsFollow()
 	{
 		Play.Boot();
 		Go("Options");
@@ -189,7 +189,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job10_CreditsLinkOpensItsAddressGameCenterAndStoreOnlyClick()
+	public void CreditsLinkOpensItsAddressGameCenterAndStoreOnlyClick()
 	{
 		Play.Boot();
 		Go("Credits");

@@ -1,5 +1,5 @@
-// Crates, ultras, health crates, obstacles and the characters' own ways (jobs 17 to 20 and 25; issue
-// 7's balloon bomb), played from the start: pvp in level 1, left against right.
+// Crates, ultras, health crates, obstacles and the characters' own ways, played from the start:
+// pvp in level 1, left against right.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +59,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job17_AShotBreaksACrateFourOfferAnUltraAndTheNextShotFiresIt()
+	public void AShotBreaksACrateFourOfferAnUltraAndTheNextShotFiresIt()
 	{
 		Play.Boot();
 		Enter();
@@ -85,7 +85,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_TheDebugButtonOffersAnUltraWhilePlaying()
+	public void TheDebugButtonOffersAnUltraWhilePlaying()
 	{
 		Play.Boot();
 		Assert.Contains("buttons: PauseBtn DebugUltraShot\n", Enter());
@@ -108,7 +108,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_BulletHellKillsTheOtherPlayer()
+	public void BulletHellKillsTheOtherPlayer()
 	{
 		Play.Boot();
 		Enter();
@@ -120,7 +120,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_FallsteroidsFallOnTheOtherPlayerAlongTheirLines()
+	public void FallsteroidsFallOnTheOtherPlayerAlongTheirLines()
 	{
 		Play.Boot();
 		Enter();
@@ -132,7 +132,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_JetpackLiftsItsOwnerWhileJumpIsHeld()
+	public void JetpackLiftsItsOwnerWhileJumpIsHeld()
 	{
 		Play.Boot();
 		Enter();
@@ -144,7 +144,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_ShieldTakesTheOtherPlayersShot()
+	public void ShieldTakesTheOtherPlayersShot()
 	{
 		Play.Boot();
 		Enter();
@@ -157,7 +157,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_CeilingComesDownOnTheOtherPlayersJump()
+	public void CeilingComesDownOnTheOtherPlayersJump()
 	{
 		Play.Boot();
 		Enter();
@@ -177,7 +177,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job18_CloudsCoverTheSkyThenGo()
+	public void CloudsCoverTheSkyThenGo()
 	{
 		Play.Boot();
 		Enter();
@@ -188,10 +188,10 @@ public class UltraTests
 		Assert.True(!Clouds.inst.alive && Clouds.inst.myViewRends.All(r => !r.gameObject.activeSelf));
 	}
 
-	// Also issue 7's test: the bomb's blast kills a character next to it and reports the hit (five
+	// The bomb's blast kills a character next to it and reports the hit (five
 	// coins drop); with nobody in range it reports none.
 	[Fact]
-	public void Job18_BalloonBombBlowsUpTheOtherPlayerNobodyInRangeNoHit()
+	public void BalloonBombBlowsUpTheOtherPlayerNobodyInRangeNoHit()
 	{
 		Play.Boot();
 		Enter(0, "key Jump01");
@@ -209,7 +209,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job19_ShootingAHealthCrateHealsTheShooter()
+	public void ShootingAHealthCrateHealsTheShooter()
 	{
 		Play.Boot();
 		Enter();
@@ -227,7 +227,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job20_AnObstacleTakesHitsAndGoesBulletsStopAtIt()
+	public void AnObstacleTakesHitsAndGoesBulletsStopAtIt()
 	{
 		Play.Boot();
 		Enter();
@@ -244,7 +244,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job25_CryingBabyHoversWhileItsBurstFires()
+	public void CryingBabyHoversWhileItsBurstFires()
 	{
 		Play.Boot();
 		Enter(1);
@@ -260,7 +260,7 @@ public class UltraTests
 
 	// From the ground: it stays put while it vanishes, then shows up higher and comes back down.
 	[Fact]
-	public void Job25_TeleporterBlinksUp()
+	public void TeleporterBlinksUp()
 	{
 		Play.Boot();
 		Enter(2);
@@ -275,7 +275,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job25_RobotAimsAtItsSweepingMarker()
+	public void RobotAimsAtItsSweepingMarker()
 	{
 		Play.Boot();
 		Enter(3);
@@ -297,7 +297,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job25_ButtmanShoots()
+	public void ButtmanShoots()
 	{
 		Shot<ButtmanBullet>(4);
 		Play.Do("wait 1.5");
@@ -305,7 +305,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job25_RobinHoodsArrowsFall()
+	public void RobinHoodsArrowsFall()
 	{
 		RobinHoodBullet arrow = Shot<RobinHoodBullet>(5, "RobinHood");
 		float y = arrow.transform.position.y;
@@ -314,7 +314,7 @@ public class UltraTests
 	}
 
 	[Fact]
-	public void Job25_NinjasBulletsWave()
+	public void NinjasBulletsWave()
 	{
 		NinjaBullet star = Shot<NinjaBullet>(6, "Ninja");
 		var ys = new List<float>();
